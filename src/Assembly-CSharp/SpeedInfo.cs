@@ -1,0 +1,72 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class SpeedInfo : MonoBehaviour {
+	
+	public bool useShipMaxSpeed;
+	public float maxSpeedAddition=5;
+	public float speedUnit=100;
+	public Image fillSlot;
+	
+	public float currentSpeed;
+	public float maxSpeed=15;
+	public float fillSpeed;
+	public float backSpeed=1;
+	public float currentFillCount;
+    public float percentDarkUnit = 1000f; 
+	public float targetFillAmount;
+	public RectTransform pointer;
+	public Vector2 pointerRotationLimit;
+	public Vector3 currentRotation;
+	void Start ()
+	{
+		SetFillAmount(0);
+		
+		if (useShipMaxSpeed) {
+			maxSpeed = DW_BoatController.GetSingle().maxRigidbodyVelocity + maxSpeedAddition;
+		}else{
+			maxSpeed=LevelTimeManager.GetInstance().speedMaxValue;
+			}
+	}
+
+	// Update is called once per frame
+	void Update ()
+	{
+		if (targetFillAmount != currentFillCount) {
+			if(targetFillAmount>currentFillCount)
+				currentFillCount = Mathf.MoveTowards (currentFillCount, targetFillAmount, fillSpeed * Time.deltaTime);
+			else
+				currentFillCount = Mathf.MoveTowards (currentFillCount, targetFillAmount, backSpeed * Time.deltaTime);
+			SetFillAmount(currentFillCount);
+		}
+	}
+	
+	public void SetFillAmount (float currentPercent)
+	{
+		if (fillSlot != null) {
+			fillSlot.fillAmount = currentPercent;
+		}
+		
+		if (pointer != null) {
+			currentRotation.z=Mathf.Lerp (pointerRotationLimit.x, pointerRotationLimit.y, currentPercent);
+			pointer.localRotation=Quaternion.Euler(currentRotation);
+		}
+	}
+	
+	public void SetSpeed (float speedValue)
+	{
+		currentSpeed = GetCloseFloat (speedValue, speedUnit);
+		SetPercent (currentSpeed / maxSpeed);
+		
+	}
+	
+	private void SetPercent (float percent)
+	{
+		targetFillAmount = GetCloseFloat (percent, percentDarkUnit);
+	}
+	
+	public float GetCloseFloat (float temp, float unit)
+	{
+		return (float)(int)(temp * unit) / unit;
+	}
+}

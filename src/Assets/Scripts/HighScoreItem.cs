@@ -1,0 +1,93 @@
+using DG.Tweening;
+using DG.Tweening.Plugins.Options;
+using DG.Tweening.Core;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HighScoreItem : MonoBehaviour {
+    public Image rankId;
+    public int targetRankId;
+    public HighScoreRecord targetRecrod;
+    public Text rankNameTextMesh;
+    public Text rankScoreTextMesh;
+    public RectTransform infoRoot;
+    public Image specialFrame;
+    public float specialFillAmoutTweenTime = 1;
+    public ParticleSystem[] flashStarParticleSystem;
+    public float moveSpeed = 2;
+    public bool showInSpecial;
+    public Vector3 zoomOutScale = Vector3.one;
+    public Vector3 zoomInScale = Vector3.one * 1.2f;
+    public float zoomTweenTime = 0.3f;
+
+    public string emptyPlayerNameString = "-";
+    public string emptyScoreString = "-";
+    public Vector3 emptyScoreSpriteScale;
+    public Vector3 normalSpriteScale = Vector3.one;
+    //tween
+    public UITween[] specialTween;
+    [ContextMenu("InitComponent")]
+    void InitComponent() {
+        rankId = transform.Find("Rank").gameObject.GetComponent<Image>();
+        rankNameTextMesh = transform.Find("Name").gameObject.GetComponent<Text>();
+        rankScoreTextMesh = transform.Find("Score").gameObject.GetComponent<Text>();
+        specialFrame = transform.Find("Frame").gameObject.GetComponent<Image>();
+    }
+    void Start() {
+        showInSpecial = false;
+    }
+    void Update() {
+        if (showInSpecial) {
+            if (specialFrame.fillAmount < 1) {
+                specialFrame.fillAmount = Mathf.MoveTowards(specialFrame.fillAmount, 1, Time.unscaledDeltaTime * moveSpeed);
+            }
+        }
+    }
+    [ContextMenu("ShowSpecial")]
+    public void ShowSpecial() {
+        for (int i = 0; i < flashStarParticleSystem.Length; i++) {
+            flashStarParticleSystem[i].Play();
+        }
+        specialFrame.DOFillAmount(1, specialFillAmoutTweenTime).SetUpdate(true);
+        for (int i = 0; i < specialTween.Length; i++) {
+            specialTween[i].SetShow();
+            specialTween[i].Show();
+        }
+        
+        infoRoot.DOKill();
+        infoRoot.localScale = zoomOutScale;
+        zoomTweenTime = 1;
+        infoRoot.DOScale(zoomInScale, zoomTweenTime).SetUpdate(true).SetLoops(-1, LoopType.Yoyo);
+    }
+
+    [ContextMenu("ShowNormal")]
+    public void ShowNormal() {
+        for (int i = 0; i < flashStarParticleSystem.Length; i++) {
+            flashStarParticleSystem[i].Stop();
+        }
+        specialFrame.DOKill();
+        specialFrame.fillAmount = 0;
+        showInSpecial = false;
+
+        infoRoot.DOKill();
+        infoRoot.localScale = zoomOutScale;
+    }
+
+    public void FreshItem(HighScoreRecord record) {
+        targetRecrod = record;
+        specialFrame.fillAmount = 0;
+        FillScoreItemInfo();
+    }
+    [ContextMenu("FillScoreItemInfo")]
+    void FillScoreItemInfo() {
+        if (targetRecrod == null || targetRecrod.score == -1) {
+            rankNameTextMesh.text = emptyPlayerNameString;
+            rankScoreTextMesh.text = emptyScoreString;
+            rankScoreTextMesh.rectTransform.localScale = emptyScoreSpriteScale;
+            return;
+        }
+        rankNameTextMesh.text = targetRecrod.playerName;
+        rankScoreTextMesh.text = targetRecrod.score.ToString();
+        rankScoreTextMesh.rectTransform.localScale = normalSpriteScale;
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+
+public class BuoyGroupControl : MonoBehaviour 
+{
+	public Transform startCubeTransform
+	{
+		get
+		{
+			return transform;
+		}
+	}
+
+	public MeshRenderer[] cubeRendes;
+
+	public Transform endCubeTransform;
+
+	void Start () 
+	{
+		DisableCubeRender();
+	}
+
+	[ContextMenu("EnableCubeRender")]
+	public void EnableCubeRender()
+	{
+		ToggleCubeRender(true);
+	}
+
+	[ContextMenu("DisableCubeRender")]
+	public void DisableCubeRender()
+	{
+		ToggleCubeRender(false);
+	}
+
+	public void ToggleCubeRender(bool flag)
+	{
+		for (int i = 0; i < cubeRendes.Length; i ++ )
+		{
+			cubeRendes[i].enabled = flag;
+		}
+	}
+
+	void Update () 
+	{
+	}
+}
