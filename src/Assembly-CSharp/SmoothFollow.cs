@@ -85,6 +85,7 @@ public class SmoothFollow : MonoBehaviour
 	public void ChangeCameraByNameWithFade (string getCameraName, float ftime = 0.5f, float keeptime = 0)
 	{
 		sfdsave=ReturnCamera(getCameraName);
+		Invoke ("FadeChange", ftime);
 	}
 	
 	private void FadeChange ()

@@ -1,0 +1,7 @@
+public enum StoreItemType
+{
+	CoinAndLittleGun,
+	CoinAndRemoveAds,
+	UnlockCar,
+	SpecialOffer
+}

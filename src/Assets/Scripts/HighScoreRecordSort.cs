@@ -1,0 +1,10 @@
+public enum HighScoreRecordSortOption
+{
+    ByScore
+}
+
+public enum HighScoreRecordSortDirection
+{
+    Decrease,
+    Increase
+}
