@@ -105,6 +105,7 @@ namespace DG.Tweening
 	public static class ShortcutExtensions
 	{
 		static Vector3 Lerp (Vector3 a, Vector3 b, float t) { return Vector3.LerpUnclamped (a, b, t); }
+		static float Lerp (float a, float b, float t) { return a + (b - a) * t; }
 
 		public static Tween DOMove (this Transform target, Vector3 endValue, float duration)
 		{
@@ -114,7 +115,7 @@ namespace DG.Tweening
 		public static Tween DOLocalMoveY (this Transform target, float endValue, float duration)
 		{
 			return DOTween.To (() => target.localPosition.y, y => target.localPosition = new Vector3 (target.localPosition.x, y, target.localPosition.z),
-				endValue, duration, (a, b, t) => a + (b - a) * t, target);
+				endValue, duration, Lerp, target);
 		}
 
 		public static Tween DOScale (this Transform target, Vector3 endValue, float duration)
@@ -135,7 +136,7 @@ namespace DG.Tweening
 
 		public static Tween DOFillAmount (this Image target, float endValue, float duration)
 		{
-			return DOTween.To (() => target.fillAmount, v => target.fillAmount = v, endValue, duration, (a, b, t) => a + (b - a) * t, target);
+			return DOTween.To (() => target.fillAmount, v => target.fillAmount = v, endValue, duration, Lerp, target);
 		}
 
 		// Stops the tweens of the target where they are.

@@ -79,11 +79,8 @@ namespace UnityEngine
 		// A new scene with nothing in it: every object gone, PlayerPrefs empty, time at rest.
 		public static void Reset ()
 		{
-			foreach (GameObject go in objects) {
-				go.destroyed = true;
-				go.components.ForEach (c => c.destroyed = true);
-			}
-			objects.Clear ();
+			foreach (GameObject go in objects.ToArray ())
+				MarkDestroyed (go);
 			invokes.Clear ();
 			resources.Clear ();
 			PlayerPrefs.DeleteAll ();
@@ -94,8 +91,7 @@ namespace UnityEngine
 
 		static List<MonoBehaviour> Running ()
 		{
-			return objects.Where (g => g.live && g.activeInHierarchy)
-				.SelectMany (g => g.components.OfType<MonoBehaviour> ()).Where (b => b.enabled).ToList ();
+			return Object.FindObjectsOfType<MonoBehaviour> ().Where (b => b.enabled).ToList ();
 		}
 
 		internal static void Send (MonoBehaviour b, string name, object arg = null)

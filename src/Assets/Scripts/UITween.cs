@@ -1,4 +1,6 @@
 using DG.Tweening;
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 // A named show/hide tween of a UI panel: shown it scales up to showScale, hidden it scales down to hideScale.
@@ -9,30 +11,25 @@ public class UITween : MonoBehaviour {
     public float duration = 0.3f;
     public bool isTweening;
 
+    private static IEnumerable<UITween> Named(string name) {
+        return FindObjectsOfType<UITween>().Where(tween => tween.tweenName == name);
+    }
+
     public static void ShowTween(string name) {
-        foreach (UITween tween in FindObjectsOfType<UITween>()) {
-            if (tween.tweenName == name) {
-                tween.SetShow();
-                tween.Show();
-            }
+        foreach (UITween tween in Named(name)) {
+            tween.SetShow();
+            tween.Show();
         }
     }
 
     public static void HideTween(string name) {
-        foreach (UITween tween in FindObjectsOfType<UITween>()) {
-            if (tween.tweenName == name) {
-                tween.Hide();
-            }
+        foreach (UITween tween in Named(name)) {
+            tween.Hide();
         }
     }
 
     public static bool GetIsTweening(string name) {
-        foreach (UITween tween in FindObjectsOfType<UITween>()) {
-            if (tween.tweenName == name && tween.isTweening) {
-                return true;
-            }
-        }
-        return false;
+        return Named(name).Any(tween => tween.isTweening);
     }
 
     // Puts the panel where its show tween starts.
