@@ -201,7 +201,7 @@ public class RaceTests : SceneTest {
 		Assert.Equal(0.95f, arrow.arrow.mainTextureOffset.y, 4);
 		Frames(3, dt);
 		Assert.Equal(0.03f, arrow.arrow.mainTextureOffset.y, 4);
-		arrow.enabled = false;
+		arrow.gameObject.SetActive(false);
 		Assert.Equal(0.8f, arrow.arrow.mainTextureOffset.y);
 	}
 

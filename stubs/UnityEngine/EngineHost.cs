@@ -126,8 +126,6 @@ namespace UnityEngine
 
 		internal static void Activate (GameObject go, bool on)
 		{
-			if (!go.active)
-				return;
 			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour> ().ToArray ()) {
 				if (on)
 					Wake (b);
@@ -135,7 +133,8 @@ namespace UnityEngine
 					Send (b, "OnDisable");
 			}
 			foreach (Transform child in go.transform.children.ToArray ())
-				Activate (child.gameObject, on);
+				if (child.gameObject.active)
+					Activate (child.gameObject, on);
 		}
 
 		internal static void DestroyObject (GameObject go)
