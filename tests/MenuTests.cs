@@ -41,7 +41,7 @@ public class MenuTests : SceneTest {
 		HighScore.SaveNewRecordIndex(index);
 		table.Show();
 		Assert.Equal(new[] { "Ann", "Bob", "-" }, table.items.Take(3).Select(r => r.rankNameTextMesh.text));
-		Frames(200, dt);
+		Assert.DoesNotContain("error", Log(() => Frames(200, dt)));
 		Near(new Vector3(0, -60, 0), table.specialItem.transform.position);
 		Assert.Equal(new[] { 0f, -120f, -180f }, new[] { 0, 1, 2 }.Select(i => table.items[i].transform.localPosition.y));
 		Assert.Equal("3", table.items[1].rankId.sprite.name);

@@ -54,6 +54,9 @@ public class RaceTests : SceneTest {
 		ShowFps fps = Add<ShowFps>("Fps", null, true);
 		fps.fpsText = Add<Text>("Text", fps.transform, true);
 		fps.gameObject.SetActive(true);
+		Time.timeScale = 0;
+		Frame(0.04f);
+		Time.timeScale = 1;
 		Frames(12, 0.04f);
 		Assert.Null(fps.fpsText.text);
 		Frame(0.04f);
@@ -160,10 +163,10 @@ public class RaceTests : SceneTest {
 		run.gameObject.SetActive(true);
 		ready.gameObject.SetActive(true);
 		ready.GetElements();
-		ready.InitTrafficLightShowDelay(0.5f);
+		ready.InitTrafficLightShowDelay(3);
 		Assert.Equal(0, Time.timeScale);
 		System.Func<string> lights = () => string.Concat(ready.trafficeLights.ConvertAll(l => l.sprite == ready.greenLightSprite ? "G" : "R"));
-		Frames(30, dt);
+		Frames(155, dt);
 		Assert.Equal("GRR", lights());
 		Assert.True(ready.greenLightSound.isPlaying && !ready.greenLightSound.mute);
 		Frames(80, dt);
@@ -196,6 +199,7 @@ public class RaceTests : SceneTest {
 		ArrowControl arrow = Add<ArrowControl>("Arrow");
 		arrow.arrow = new Material { mainTextureOffset = new Vector2(0, 0.8f) };
 		arrow.offsetSpeed = 1.5f;
+		On<ArrowControl>(arrow.gameObject).arrow = arrow.arrow;
 		arrow.gameObject.SetActive(true);
 		Frames(5, dt);
 		Assert.Equal(0.95f, arrow.arrow.mainTextureOffset.y, 4);

@@ -37,7 +37,7 @@ public class ShowFps : MonoBehaviour
 	void  Update(){
 
 		timeleft -= Time.deltaTime;
-		accum += TimeManager.scale / Time.deltaTime;
+		accum += 1f / Time.unscaledDeltaTime;
 		
 		++frames;
 		// Interval ended - update GUI text and start new interval

@@ -49,7 +49,7 @@ public class GetReady : MonoBehaviour {
         }
     }
     public void InitTrafficLightShowDelay(float delayTime) {
-        inGetReady = true;
+        inGetReady = false;
         TimeManager.scale = 0;
         DOVirtual.DelayedCall(delayTime, () => {
             InitTrafficeLight();

@@ -106,7 +106,7 @@ public class HighScore : MonoBehaviour {
     [ContextMenu("FreshRankId")]
     public void FreshRankId() {
         for (int i = 0; i < itemRankSprite.Count; i++) {
-            items[i].rankId.sprite = itemRankSprite[items[i].targetRankId - 1];
+            items[i].rankId.sprite = itemRankSprite[Mathf.Clamp(items[i].targetRankId - 1, 0, itemRankSprite.Count - 1)];
             items[i].rankId.SetNativeSize();
         }
     }

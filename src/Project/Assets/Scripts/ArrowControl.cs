@@ -17,6 +17,7 @@ public class ArrowControl : MonoBehaviour
 		if (!arrowMaterialList.Contains(arrow))
 		{
 			moveMaterial = true;
+			arrowMaterialList.Add(arrow);
 			saveOffset = arrow.mainTextureOffset;
 			materialOffset = saveOffset;
 			arrow.mainTextureOffset = materialOffset;
