@@ -225,15 +225,15 @@ public class HighScore : MonoBehaviour {
     }
     //=====save reocrd index
     public int LoadNewReocrdCount() {
-        int newRecordCount = PlayerPrefs.GetInt("NewRecordCount", 0);
+        int newRecordCount = PlayerPrefs.GetInt(PlayPrefKeys.newRecordCount, 0);
         return newRecordCount;
     }
     public void IncreaseNewReocrdCount() {
-        PlayerPrefs.SetInt("NewRecordCount", LoadNewReocrdCount() + 1);
+        PlayerPrefs.SetInt(PlayPrefKeys.newRecordCount, LoadNewReocrdCount() + 1);
         LoadNewReocrdCount();
     }
     public static int LoadNewRecordIndex() {
-        int newRecordIndex = PlayerPrefs.GetInt("NewRecordIndex", -1);
+        int newRecordIndex = PlayerPrefs.GetInt(PlayPrefKeys.newRecordIndex, -1);
         return newRecordIndex;
     }
 
@@ -242,7 +242,7 @@ public class HighScore : MonoBehaviour {
         SaveNewRecordIndex(specialRecordIndex);
     }
     public static void SaveNewRecordIndex(int targetIndex) {
-        PlayerPrefs.SetInt("NewRecordIndex", targetIndex);
+        PlayerPrefs.SetInt(PlayPrefKeys.newRecordIndex, targetIndex);
     }
 
     //========= play pref

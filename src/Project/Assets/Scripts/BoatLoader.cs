@@ -42,28 +42,28 @@ public class BoatLoader : MonoBehaviour {
 
 	public static void SaveBoadLoaderTransform(Transform targetTransform)
 	{
-		PlayerPrefs.SetFloat("BoatLoaderPositionX" ,targetTransform.position.x );
-		PlayerPrefs.SetFloat("BoatLoaderPositionY" ,targetTransform.position.y );
-		PlayerPrefs.SetFloat("BoatLoaderPositionZ" ,targetTransform.position.z );
+		PlayerPrefs.SetFloat(PlayPrefKeys.boatLoaderPosition + "X" ,targetTransform.position.x );
+		PlayerPrefs.SetFloat(PlayPrefKeys.boatLoaderPosition + "Y" ,targetTransform.position.y );
+		PlayerPrefs.SetFloat(PlayPrefKeys.boatLoaderPosition + "Z" ,targetTransform.position.z );
 
-		PlayerPrefs.SetFloat("BoatLoaderRotationX" ,targetTransform.rotation.eulerAngles.x);
-		PlayerPrefs.SetFloat("BoatLoaderRotationY" ,targetTransform.rotation.eulerAngles.y);
-		PlayerPrefs.SetFloat("BoatLoaderRotationZ" ,targetTransform.rotation.eulerAngles.z);
+		PlayerPrefs.SetFloat(PlayPrefKeys.boatLoaderRotation + "X" ,targetTransform.rotation.eulerAngles.x);
+		PlayerPrefs.SetFloat(PlayPrefKeys.boatLoaderRotation + "Y" ,targetTransform.rotation.eulerAngles.y);
+		PlayerPrefs.SetFloat(PlayPrefKeys.boatLoaderRotation + "Z" ,targetTransform.rotation.eulerAngles.z);
 
 	}
 
 	public static void LoadBoatLoaderTransform(ref Transform targetTransform)
 	{
 		Vector3 targetPosition;
-		targetPosition.x = PlayerPrefs.GetFloat("BoatLoaderPositionX" , targetTransform.position.x);
-		targetPosition.y = PlayerPrefs.GetFloat("BoatLoaderPositionY" , targetTransform.position.y);
-		targetPosition.z = PlayerPrefs.GetFloat("BoatLoaderPositionZ" , targetTransform.position.z);
+		targetPosition.x = PlayerPrefs.GetFloat(PlayPrefKeys.boatLoaderPosition + "X" , targetTransform.position.x);
+		targetPosition.y = PlayerPrefs.GetFloat(PlayPrefKeys.boatLoaderPosition + "Y" , targetTransform.position.y);
+		targetPosition.z = PlayerPrefs.GetFloat(PlayPrefKeys.boatLoaderPosition + "Z" , targetTransform.position.z);
 		targetTransform.position = targetPosition;
 
 		Vector3 targetRotation;
-		targetRotation.x = PlayerPrefs.GetFloat("BoatLoaderRotationX" , targetTransform.rotation.eulerAngles.x);
-		targetRotation.y = PlayerPrefs.GetFloat("BoatLoaderRotationY" , targetTransform.rotation.eulerAngles.y);
-		targetRotation.z = PlayerPrefs.GetFloat("BoatLoaderRotationZ" , targetTransform.rotation.eulerAngles.z);
+		targetRotation.x = PlayerPrefs.GetFloat(PlayPrefKeys.boatLoaderRotation + "X" , targetTransform.rotation.eulerAngles.x);
+		targetRotation.y = PlayerPrefs.GetFloat(PlayPrefKeys.boatLoaderRotation + "Y" , targetTransform.rotation.eulerAngles.y);
+		targetRotation.z = PlayerPrefs.GetFloat(PlayPrefKeys.boatLoaderRotation + "Z" , targetTransform.rotation.eulerAngles.z);
 		targetTransform.rotation = Quaternion.Euler(targetRotation);
 	
 	}
