@@ -67,6 +67,6 @@ public class SpeedInfo : MonoBehaviour {
 	
 	public float GetCloseFloat (float temp, float unit)
 	{
-		return (float)(int)(temp * unit) / unit;
+		return (int)(temp * unit) / unit;
 	}
 }

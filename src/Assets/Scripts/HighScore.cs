@@ -9,8 +9,7 @@ public class HighScoreRecord {
     public int score = -1;
     public HighScoreRecord() { }
     public override string ToString() {
-        string s = playerName + "|" + score.ToString();
-        return s;
+        return playerName + "|" + score.ToString();
     }
     public static HighScoreRecord Parse(string str) {
         HighScoreRecord record = new HighScoreRecord();
@@ -225,16 +224,13 @@ public class HighScore : MonoBehaviour {
     }
     //=====save reocrd index
     public int LoadNewReocrdCount() {
-        int newRecordCount = PlayerPrefs.GetInt(PlayPrefKeys.newRecordCount, 0);
-        return newRecordCount;
+        return PlayerPrefs.GetInt(PlayPrefKeys.newRecordCount, 0);
     }
     public void IncreaseNewReocrdCount() {
         PlayerPrefs.SetInt(PlayPrefKeys.newRecordCount, LoadNewReocrdCount() + 1);
-        LoadNewReocrdCount();
     }
     public static int LoadNewRecordIndex() {
-        int newRecordIndex = PlayerPrefs.GetInt(PlayPrefKeys.newRecordIndex, -1);
-        return newRecordIndex;
+        return PlayerPrefs.GetInt(PlayPrefKeys.newRecordIndex, -1);
     }
 
     [ContextMenu("SaveNewRecordIndex")]
@@ -257,16 +253,14 @@ public class HighScore : MonoBehaviour {
         return true;
     }
     public HighScoreRecord LoadBestScore() {
-        HighScoreRecord bestScore = HighScoreRecord.Parse(PlayerPrefs.GetString(PlayPrefKeys.BestScore, string.Empty));
-        return bestScore;
+        return HighScoreRecord.Parse(PlayerPrefs.GetString(PlayPrefKeys.BestScore, string.Empty));
     }
 
     public HighScoreRecord CreateCurrentNewRecord(string playerName, int score) {
-        HighScoreRecord record = new HighScoreRecord() {
+        return new HighScoreRecord() {
             playerName = playerName,
             score = score
         };
-        return record;
     }
     public int NewModeHighScoreIndex(int score) {
         int result = -1;
