@@ -13,9 +13,7 @@ public class ShowFps : MonoBehaviour
 	public Text fpsText;
 	void Start(){
 		
-		if(showFps){
-			
-		}else{
+		if(!showFps){
 			gameObject.SetActive(false);
 			return;
 		}

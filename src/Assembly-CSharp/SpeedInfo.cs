@@ -65,8 +65,8 @@ public class SpeedInfo : MonoBehaviour {
 		targetFillAmount = GetCloseFloat (percent, percentDarkUnit);
 	}
 	
-	public float GetCloseFloat (float temp, float unit)
+	public float GetCloseFloat (float value, float unit)
 	{
-		return (int)(temp * unit) / unit;
+		return (int)(value * unit) / unit;
 	}
 }
